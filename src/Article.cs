@@ -251,8 +251,8 @@ public class Article : MonoBehaviour
     }
 
 
-	public void SetHasThrow(bool var){
-		hasThrow = var;
+	public void SetHasThrow(bool value){
+		hasThrow = value;
 	}
 
     /// <summary>
