@@ -23,6 +23,11 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 
 	public List<KeyCode> KeyName = new List<KeyCode>();
 
+	/// <summary>
+	/// The kid's faces; the first is his normal face.
+	/// </summary>
+	public List<Material> faces = new List<Material>();
+
 	private float endTime = 0.95f;
 
 	private SkinnedMeshRenderer skinndedMeshRenderer;
@@ -573,5 +578,37 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 		Vector3 zero = Vector3.zero;
 		zero.y = playerObj.transform.eulerAngles.y;
 		UnityEngine.Object.Instantiate(original, position, Quaternion.Euler(zero));
+	}
+
+	/// <summary>
+	/// While happy, the face changes every ten frames; otherwise the normal face shows.
+	/// </summary>
+	private void BianLian()
+	{
+		if (state == animation_state.animation_state_happy)
+		{
+			currentIndex++;
+			skinndedMeshRenderer.material = faces[currentIndex / 10 % faces.Count];
+		}
+		else
+		{
+			skinndedMeshRenderer.material = faces[0];
+		}
+	}
+
+	/// <summary>
+	/// The item's splat sticks to the struck part for 3 seconds. The pillow leaves none.
+	/// </summary>
+	public void ZaZhong(Article.BodyParts part, Article.ArticleType type)
+	{
+		if (type == Article.ArticleType.ArticleType_Pillow)
+		{
+			return;
+		}
+		Transform partCollider = GameObject.Find("Player(Clone)/" + part.ToString().Replace("BodyParts_", "") + "Collider").transform;
+		UnityEngine.Object original = Resources.Load("Prefabs/" + type.ToString().Replace("ArticleType_", "") + "OnGround");
+		GameObject splat = (GameObject)UnityEngine.Object.Instantiate(original, partCollider.position, Quaternion.identity);
+		splat.transform.parent = partCollider;
+		UnityEngine.Object.Destroy(splat, 3f);
 	}
 }
