@@ -46,7 +46,10 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>Walks its object straight to the destination at its speed, facing where it goes.</summary>
+    /// <summary>
+    /// Walks its object straight to the destination at its speed, facing where it goes; says where
+    /// it heads and where it stops. Turned off, it forgets the destination.
+    /// </summary>
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
@@ -57,11 +60,13 @@ namespace UnityEngine
         {
             destination = target;
             hasPath = true;
+            Host.Say(name + " heads for " + target);
         }
 
         internal void Step()
         {
-            if (!enabled || !hasPath)
+            hasPath &= enabled;
+            if (!hasPath)
             {
                 return;
             }
@@ -69,6 +74,10 @@ namespace UnityEngine
             float step = speed * Time.deltaTime;
             hasPath = way.magnitude > step;
             transform.position = hasPath ? transform.position + way.normalized * step : destination;
+            if (!hasPath)
+            {
+                Host.Say(name + " stops at " + destination);
+            }
             if (way.x != 0 || way.z != 0)
             {
                 transform.rotation = Quaternion.LookRotation(new Vector3(way.x, 0, way.z));

@@ -71,7 +71,7 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (float t = 0; t < seconds; t += Time.deltaTime)
+            for (int frame = 0; frame < Math.Round(seconds / Time.deltaTime); frame++)
             {
                 Frame();
             }
