@@ -33,8 +33,6 @@ namespace UnityEngine
         {
             Host.Destroy((GameObject)obj, t);
         }
-
-        public override string ToString() { return name; }
     }
 
     public class GameObject : Object
