@@ -23,8 +23,6 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public IEnumerator body;
-            public string method;
-            public bool stopped;
         }
 
         /// <summary>Empties the scene, the resources, the preferences and the input, and seeds Random with 0.</summary>
@@ -96,7 +94,7 @@ namespace UnityEngine
             }
             foreach (Routine routine in routines.ToList())
             {
-                if (routine.stopped || !routine.owner.gameObject.inScene || !routine.body.MoveNext())
+                if (!routine.owner.gameObject.inScene || !routine.body.MoveNext())
                 {
                     routines.Remove(routine);
                 }
@@ -153,20 +151,9 @@ namespace UnityEngine
 
         internal static void StartRoutine(MonoBehaviour owner, IEnumerator body)
         {
-            // A compiler-made iterator is named "<Method>d__N".
-            string type = body.GetType().Name;
-            Routine routine = new Routine { owner = owner, body = body, method = type.Substring(1, Math.Max(type.IndexOf('>') - 1, 0)) };
-            if (body.MoveNext() && !routine.stopped)
+            if (body.MoveNext())
             {
-                routines.Add(routine);
-            }
-        }
-
-        internal static void StopRoutines(MonoBehaviour owner, string method)
-        {
-            foreach (Routine routine in routines.Where(r => r.owner == owner && r.method == method))
-            {
-                routine.stopped = true;
+                routines.Add(new Routine { owner = owner, body = body });
             }
         }
 

@@ -141,10 +141,12 @@ namespace UnityEngine
             Host.StartRoutine(this, routine);
         }
 
-        /// <summary>Stops the routines that this script started from the method of that name.</summary>
+        /// <summary>
+        /// As in Unity 4, stops only the routines started by that method's name; the scripts start
+        /// theirs from an IEnumerator, which this leaves running.
+        /// </summary>
         public void StopCoroutine(string methodName)
         {
-            Host.StopRoutines(this, methodName);
         }
 
         public static void print(object message) { Host.Say(message.ToString()); }
