@@ -210,6 +210,11 @@ public class Article : MonoBehaviour
     };
 
     /// <summary>
+    /// Landings per item type, so only a type's latest landing parks its ground copy.
+    /// </summary>
+    private int[] groundLandings = new int[6];
+
+    /// <summary>
     /// 场景内玩家对象
     /// </summary>
     private GameObject playerObj;
@@ -564,6 +569,8 @@ public class Article : MonoBehaviour
         for (int i = 0; i < Article_Name.Count; ++i)
         {
             Destroy(article[i]);
+            Destroy(articleThrowBk[i]);
+            Destroy(articleHitGround[i]);
         }
     }
 
@@ -617,7 +624,7 @@ public class Article : MonoBehaviour
             articleHitGround[(int)type].rigidbody.velocity = Vector3.zero;
             articleHitGround[(int)type].rigidbody.useGravity = false;
         }
-        // After 30 s the coroutine parks every type's ground copy, not only this one.
+        // 30 s after this type's latest landing, the coroutine parks its ground copy.
         StartCoroutine(OnGroundEnded(30, (int)type));
     }
 
@@ -628,15 +635,16 @@ public class Article : MonoBehaviour
     /// <returns></returns>
     IEnumerator OnGroundEnded(float time, int tag)
     {
+        int landing = ++groundLandings[tag];
         float t = 0;
         while (t < time)
         {
             t += Time.deltaTime;
             yield return 0;
         }
-        for (int i = 0; i < Article_Name.Count; ++i)
+        if (landing == groundLandings[tag])
         {
-            articleHitGround[i].transform.position = Vector3.zero;
+            articleHitGround[tag].transform.position = Vector3.zero;
         }
         StopCoroutine("OnGroundEnded");
     }
@@ -754,11 +762,11 @@ public class Article : MonoBehaviour
             //道具弹回去
             NotHit();
             pressKeyToPlayAnim.PlayThrowBkAnimation();
-            StartCoroutine(WaitToThrowBack(0.9f));
+            StartCoroutine(WaitToThrowBack(0.9f, type));
         }
     }
 
-    IEnumerator WaitToThrowBack(float time)
+    IEnumerator WaitToThrowBack(float time, ArticleType type)
     {
         float t = 0;
         while (t < time)
@@ -766,6 +774,8 @@ public class Article : MonoBehaviour
             t += Time.deltaTime;
             yield return 0;
         }
+        // The item that hit is thrown back, even if another was thrown while the child wound up.
+        lastThrowedArticle = type;
         // Starts 0.6 left and 1.4 up in the child's local frame, 0.9 s after the throw-back
         // animation begins.
         ThrowBack(playerObj.transform.position + playerObj.transform.TransformDirection(new Vector3(-0.6f, 1.4f, 0)));

@@ -123,6 +123,27 @@ public class GameTests
     }
 
     [Fact]
+    public void AGroundCopyStaysThirtySecondsAfterItsOwnLatestLanding()
+    {
+        GameObject egg = GameObject.Find("EggOnGround(Clone)"), tomato = GameObject.Find("TomatoOnGround(Clone)");
+        Host.Click(430, 290);
+        RunUntil(Article.GetCanThrow);
+        Host.Run(25);
+        Article.SetArticleType(Article.ArticleType.ArticleType_Tomato);
+        Host.Click(370, 290);
+        RunUntil(Article.GetCanThrow);
+        Article.SetArticleType(Article.ArticleType.ArticleType_Egg);
+        Host.Click(430, 290);
+        RunUntil(Article.GetCanThrow);
+        Host.Run(2);
+        Assert.NotEqual(Vector3.zero, egg.transform.position);
+        Assert.NotEqual(Vector3.zero, tomato.transform.position);
+        Host.Run(29);
+        Assert.Equal(Vector3.zero, egg.transform.position);
+        Assert.Equal(Vector3.zero, tomato.transform.position);
+    }
+
+    [Fact]
     public void HandHitThrownBackSplatsTheScreenForASecond()
     {
         int seed = Enumerable.Range(0, 100).First(s => { Random.seed = s; return Random.Range(0, 3) == 1; });
@@ -131,6 +152,9 @@ public class GameTests
         Assert.Equal(0, Gui.GetHitNum());
         Assert.Equal("Animation10", Clip);
         MeshRenderer screen = GameObject.Find("MainCamera/EggOnGround").GetComponent<MeshRenderer>();
+        // A tomato thrown while the kid winds up does not change what he throws back.
+        Article.SetArticleType(Article.ArticleType.ArticleType_Tomato);
+        Host.Click(430, 290);
         Host.Run(1.3f);
         Assert.False(screen.enabled);
         Host.Run(0.2f);
