@@ -256,8 +256,8 @@ public class Article : MonoBehaviour
     }
 
 
-	public void SetHasThrow(bool value){
-		hasThrow = value;
+	public void SetHasThrow(bool var){
+		hasThrow = var;
 	}
 
     /// <summary>

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public partial class PressKeyToPlayAnim : MonoBehaviour
+public class PressKeyToPlayAnim : MonoBehaviour
 {
 	public enum animation_state
 	{
@@ -30,7 +30,7 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 
 	private float endTime = 0.95f;
 
-	private SkinnedMeshRenderer skinndedMeshRenderer;
+	private SkinnedMeshRenderer skinnedMeshRenderer;
 
 	private Animator animator;
 
@@ -42,7 +42,7 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 
 	private GameObject playerFirstObj;
 
-	private Article artical;
+	private Article article;
 
 	private SoundManager soundManager;
 
@@ -57,12 +57,7 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 	/// </summary>
 	public bool CanShoot()
 	{
-		bool result = true;
-		if (state == animation_state.animation_state_crawl)
-		{
-			result = false;
-		}
-		return result;
+		return state != animation_state.animation_state_crawl;
 	}
 
 	/// <summary>
@@ -89,10 +84,10 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 		animator = GameObject.FindWithTag("Player").GetComponent<Animator>();
 		animator.Play("Run");
 		state = animation_state.animation_state_run;
-		skinndedMeshRenderer = GameObject.Find("Player(Clone)/______001").GetComponent<SkinnedMeshRenderer>();
+		skinnedMeshRenderer = GameObject.Find("Player(Clone)/______001").GetComponent<SkinnedMeshRenderer>();
 		playerObj = GameObject.FindWithTag("Player");
 		playerFirstObj = GameObject.FindWithTag("PlayerRunFirst");
-		artical = GameObject.FindWithTag("GameController").GetComponent<Article>();
+		article = GameObject.FindWithTag("GameController").GetComponent<Article>();
 		soundManager = GameObject.Find("Audio").GetComponent<SoundManager>();
 		footsteps = GameObject.Find("Footsteps").GetComponent<AudioSource>();
 	}
@@ -118,22 +113,22 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 		AnimatorStateInfo animatorStateInfo = animator.GetCurrentAnimatorStateInfo(0);
 		// Fractional part of normalizedTime, so looping states are measured per loop. A value of
 		// 2.97 gives 0.97, which is past endTime.
-		float num = animatorStateInfo.normalizedTime - (float)(int)animatorStateInfo.normalizedTime;
+		float loopProgress = animatorStateInfo.normalizedTime - (int)animatorStateInfo.normalizedTime;
 		AnimationInfo[] currentAnimationClipState = animator.GetCurrentAnimationClipState(0);
-		string text;
+		string clipName;
 		// With no clip playing, the clip is treated as "Run". That keeps the comparisons below
 		// from indexing an empty array.
 		if (currentAnimationClipState.Length == 0)
 		{
-			text = "Run";
+			clipName = "Run";
 		}
 		else
 		{
-			text = currentAnimationClipState[0].clip.name;
+			clipName = currentAnimationClipState[0].clip.name;
 		}
 		// Near the end of any clip, both props are hidden and flag is cleared. This lets the
 		// Play*Anim methods that check flag run again.
-		if (num > endTime)
+		if (loopProgress > endTime)
 		{
 			GameObject.Find("Player(Clone)/huabanche").GetComponent<MeshRenderer>().enabled = false;
 			GameObject.Find("Player(Clone)/gangguan").GetComponent<MeshRenderer>().enabled = false;
@@ -141,7 +136,7 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 		}
 		else
 		{
-			if (text.Equals("Animation6") || text.Equals("Animation15") || text.Equals("Animation17") || text.Equals("Animation18") || text.Equals("Animation20"))
+			if (clipName.Equals("Animation6") || clipName.Equals("Animation15") || clipName.Equals("Animation17") || clipName.Equals("Animation18") || clipName.Equals("Animation20"))
 			{
 				// The sound plays only on the frame the prop turns visible, not on every frame of
 				// the clip.
@@ -155,7 +150,7 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 			{
 				GameObject.Find("Player(Clone)/huabanche").GetComponent<MeshRenderer>().enabled = false;
 			}
-			if (text.Equals("Animation22") && !GameObject.Find("Player(Clone)/gangguan").GetComponent<MeshRenderer>().enabled)
+			if (clipName.Equals("Animation22") && !GameObject.Find("Player(Clone)/gangguan").GetComponent<MeshRenderer>().enabled)
 			{
 				soundManager.PlayingSound("gangguan", 1f);
 				GameObject.Find("Player(Clone)/gangguan").GetComponent<MeshRenderer>().enabled = true;
@@ -164,27 +159,27 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 		BianLian();
 		// Footsteps stay silent during anything other than "Run" or "Animation62". They restart
 		// near the clip end only when the "HasEffect" preference is 1.
-		if (!text.Equals("Animation62") && !text.Equals("Run"))
+		if (!clipName.Equals("Animation62") && !clipName.Equals("Run"))
 		{
 			footsteps.Pause();
-			if (num > endTime && PlayerPrefs.GetInt("HasEffect") == 1)
+			if (loopProgress > endTime && PlayerPrefs.GetInt("HasEffect") == 1)
 			{
 				footsteps.Play();
 			}
 			// Path following resumes near the end of a clip if the agent was turned off. A failed
 			// jump is excluded because it chains into PlayJumpUpAnim instead.
-			if (!playerObj.GetComponent<NavMeshAgent>().enabled && state != animation_state.animation_state_jump_failed && num > endTime)
+			if (!playerObj.GetComponent<NavMeshAgent>().enabled && state != animation_state.animation_state_jump_failed && loopProgress > endTime)
 			{
 				GameObject.FindWithTag("Player").GetComponent<Nav>().NavigationContinue();
 			}
 		}
-		else if (!playerObj.GetComponent<NavMeshAgent>().enabled && state != animation_state.animation_state_jump_failed && num > endTime)
+		else if (!playerObj.GetComponent<NavMeshAgent>().enabled && state != animation_state.animation_state_jump_failed && loopProgress > endTime)
 		{
 			GameObject.FindWithTag("Player").GetComponent<Nav>().NavigationContinue();
 		}
 		if (state == animation_state.animation_state_dodge)
 		{
-			if (num > endTime)
+			if (loopProgress > endTime)
 			{
 				if (isJogging)
 				{
@@ -196,12 +191,12 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 					state = animation_state.animation_state_run;
 					animator.Play("Run");
 				}
-				artical.SetHasThrow(value: false);
+				article.SetHasThrow(false);
 			}
 		}
 		else if (state == animation_state.animation_state_hit)
 		{
-			if (num > endTime)
+			if (loopProgress > endTime)
 			{
 				if (isJogging)
 				{
@@ -213,12 +208,12 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 					state = animation_state.animation_state_run;
 					animator.Play("Run");
 				}
-				artical.SetHasThrow(value: false);
+				article.SetHasThrow(false);
 			}
 		}
 		else if (state == animation_state.animation_state_crawl)
 		{
-			if (num > endTime)
+			if (loopProgress > endTime)
 			{
 				// The crawl clip plays in place, so the body is moved 3 units along its own
 				// forward axis when it ends.
@@ -233,24 +228,24 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 					state = animation_state.animation_state_run;
 					animator.Play("Run");
 				}
-				artical.SetHasThrow(value: false);
+				article.SetHasThrow(false);
 			}
 		}
-		else if ((state == animation_state.animation_state_happy || state == animation_state.animation_state_angry || state == animation_state.animation_state_other || state == animation_state.animation_state_run || state == animation_state.animation_state_jog) && num > endTime)
+		else if ((state == animation_state.animation_state_happy || state == animation_state.animation_state_angry || state == animation_state.animation_state_other || state == animation_state.animation_state_run || state == animation_state.animation_state_jog) && loopProgress > endTime)
 		{
 			// States set through PlayAnim leave the throw state of Article as it is.
 			if (state != animation_state.animation_state_other)
 			{
-				artical.SetHasThrow(value: false);
+				article.SetHasThrow(false);
 			}
-			if (text.Equals("Animation52"))
+			if (clipName.Equals("Animation52"))
 			{
 				// The relative offset is overwritten on the next line, so only the fixed world
 				// position takes effect.
 				playerObj.transform.position += playerObj.transform.TransformDirection(new Vector3(0f, 3.6f, 1.7345f));
 				playerObj.transform.position = new Vector3(10.0294f, 3.732102f, 401.129f);
 			}
-			if (text.Equals("Animation53"))
+			if (clipName.Equals("Animation53"))
 			{
 				playerObj.transform.position += playerObj.transform.TransformDirection(new Vector3(0f, -1.96f, 0.1f));
 				playerObj.transform.position = new Vector3(10.01164f, 0.1081598f, 436.5291f);
@@ -268,7 +263,7 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 		}
 		// A failed jump always retries. PlayJumpUpAnim with a nonzero tag takes the success
 		// branch.
-		if (state == animation_state.animation_state_jump_failed && num > endTime)
+		if (state == animation_state.animation_state_jump_failed && loopProgress > endTime)
 		{
 			PlayJumpUpAnim(1);
 		}
@@ -309,7 +304,7 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 			UnityEngine.Random.seed = DateTime.Now.Millisecond;
 			soundManager.PlayingSound("Dodge", 1f);
 			state = animation_state.animation_state_dodge;
-			string[] array = new string[7]
+			string[] clips = new string[]
 			{
 				"Animation1",
 				"Animation3",
@@ -319,14 +314,14 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 				"Animation7",
 				"Animation18"
 			};
-			int num = UnityEngine.Random.Range(0, array.Length);
+			int index = UnityEngine.Random.Range(0, clips.Length);
 			// Indices 1 to 3 are "Animation3" to "Animation5". These pause path following, and the
 			// others keep moving.
-			if (num == 1 || num == 2 || num == 3)
+			if (index == 1 || index == 2 || index == 3)
 			{
 				GameObject.FindWithTag("Player").GetComponent<Nav>().NavigationPause();
 			}
-			animator.Play(array[num]);
+			animator.Play(clips[index]);
 		}
 	}
 
@@ -339,7 +334,7 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 			UnityEngine.Random.seed = DateTime.Now.Millisecond;
 			state = animation_state.animation_state_happy;
 			currentIndex = 0;
-			string[] array = new string[10]
+			string[] clips = new string[]
 			{
 				"Animation13",
 				"Animation14",
@@ -352,9 +347,9 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 				"Animation31",
 				"Animation8"
 			};
-			int num = UnityEngine.Random.Range(0, array.Length);
+			int index = UnityEngine.Random.Range(0, clips.Length);
 			// Only index 2 ("Animation15") and index 4 ("Animation17") keep the character moving.
-			if (num == 0 || num == 1 || num == 3 || num == 5 || num == 6 || num == 7 || num == 8 || num == 9)
+			if (index == 0 || index == 1 || index == 3 || index == 5 || index == 6 || index == 7 || index == 8 || index == 9)
 			{
 				GameObject.FindWithTag("Player").GetComponent<Nav>().NavigationPause();
 			}
@@ -362,33 +357,33 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 			{
 				GameObject.FindWithTag("Player").GetComponent<Nav>().NavigationContinue();
 			}
-			if (num == 0)
+			if (index == 0)
 			{
 				soundManager.PlayingSound("Happy4", 1f);
 			}
-			if (num == 2)
+			if (index == 2)
 			{
 				soundManager.PlayingSound("mojing", 1f);
 			}
-			if (num == 5)
+			if (index == 5)
 			{
 				soundManager.PlayingSound("tabuzou", 1f);
 			}
-			if (num == 7)
+			if (index == 7)
 			{
 				soundManager.PlayingSound("niupigu", 1f);
 				// The effect appears 5 seconds after the sound starts.
 				StartCoroutine(ShowFlatusEffect(5f));
 			}
-			if (num == 8)
+			if (index == 8)
 			{
 				soundManager.PlayingSound("laozikeaibu", 1f);
 			}
-			if (num == 6)
+			if (index == 6)
 			{
 				soundManager.PlayingSound("zuoguilian", 1f);
 			}
-			animator.Play(array[num]);
+			animator.Play(clips[index]);
 		}
 	}
 
@@ -400,7 +395,7 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 			GameObject.Find("Player(Clone)/gangguan").GetComponent<MeshRenderer>().enabled = false;
 			UnityEngine.Random.seed = DateTime.Now.Millisecond;
 			state = animation_state.animation_state_angry;
-			string[] array = new string[11]
+			string[] clips = new string[]
 			{
 				"Animation20",
 				"Animation22",
@@ -414,9 +409,9 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 				"Animation34",
 				"Animation35"
 			};
-			int num = UnityEngine.Random.Range(0, array.Length);
+			int index = UnityEngine.Random.Range(0, clips.Length);
 			// Only index 0 ("Animation20") keeps the character moving.
-			if (num == 1 || num == 2 || num == 3 || num == 4 || num == 5 || num == 6 || num == 7 || num == 8 || num == 9 || num == 10)
+			if (index == 1 || index == 2 || index == 3 || index == 4 || index == 5 || index == 6 || index == 7 || index == 8 || index == 9 || index == 10)
 			{
 				GameObject.FindWithTag("Player").GetComponent<Nav>().NavigationPause();
 			}
@@ -424,43 +419,43 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 			{
 				GameObject.FindWithTag("Player").GetComponent<Nav>().NavigationContinue();
 			}
-			if (num == 0)
+			if (index == 0)
 			{
 				soundManager.PlayingSound("qianshouguanyin8", 1f);
 			}
-			if (num == 1)
+			if (index == 1)
 			{
 				soundManager.PlayingSound("gangguan", 0.3f);
 			}
-			if (num == 2)
+			if (index == 2)
 			{
 				soundManager.PlayingSound("ku", 1f);
 			}
-			if (num == 6)
+			if (index == 6)
 			{
 				soundManager.PlayingSound("kulutou", 1f);
 			}
-			if (num == 7)
+			if (index == 7)
 			{
 				soundManager.PlayingSound("fanu", 1f);
 			}
-			if (num == 4)
+			if (index == 4)
 			{
 				soundManager.PlayingSound("kanhaoni", 1f);
 			}
-			if (num == 10)
+			if (index == 10)
 			{
 				soundManager.PlayingSound("lingluan", 1f);
 			}
-			if (num == 5)
+			if (index == 5)
 			{
 				soundManager.PlayingSound("tubaimo", 1f);
 				// The effect spawns 1.5 units up and 1 unit ahead of the player.
 				Vector3 position = playerObj.transform.position + playerObj.transform.TransformDirection(new Vector3(0f, 1.5f, 1f));
-				UnityEngine.Object original = Resources.Load("Effect/koushui");
-				UnityEngine.Object.Instantiate(original, position, Quaternion.identity);
+				UnityEngine.Object effect = Resources.Load("Effect/koushui");
+				UnityEngine.Object.Instantiate(effect, position, Quaternion.identity);
 			}
-			animator.Play(array[num]);
+			animator.Play(clips[index]);
 		}
 	}
 
@@ -475,15 +470,15 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 		flag = true;
 		soundManager.PlayingSound("Crawl", 1f);
 		state = animation_state.animation_state_crawl;
-		string[] array = new string[4]
+		string[] clips = new string[]
 		{
 			"Animation46",
 			"Animation47",
 			"Animation48",
 			"Animation49"
 		};
-		int num = UnityEngine.Random.Range(0, array.Length);
-		animator.Play(array[num]);
+		int index = UnityEngine.Random.Range(0, clips.Length);
+		animator.Play(clips[index]);
 	}
 
 	public void PlayJumpUpAnim(int tag)
@@ -491,20 +486,20 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 		GameObject.Find("Player(Clone)/huabanche").GetComponent<MeshRenderer>().enabled = false;
 		GameObject.Find("Player(Clone)/gangguan").GetComponent<MeshRenderer>().enabled = false;
 		soundManager.PlayingSound("Jump", 1f);
-		int num = UnityEngine.Random.Range(0, 2);
+		int jumpResult = UnityEngine.Random.Range(0, 2);
 		if (tag != 0)
 		{
-			num = 1;
+			jumpResult = 1;
 		}
 		// This assignment overrides the random roll and tag, so the failed-jump branch is never
 		// taken.
-		num = 1;
-		if (num == 0)
+		jumpResult = 1;
+		if (jumpResult == 0)
 		{
 			state = animation_state.animation_state_jump_failed;
 			StartCoroutine(JumpFailedSound(1f));
-			int num2 = UnityEngine.Random.Range(0, 2);
-			if (num2 != 0)
+			int failedClip = UnityEngine.Random.Range(0, 2);
+			if (failedClip != 0)
 			{
 				animator.Play("Animation51");
 			}
@@ -574,10 +569,10 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 		}
 		Vector3 position = playerObj.transform.position;
 		position.y += 0.3f;
-		UnityEngine.Object original = Resources.Load("Effect/flatusEffect");
-		Vector3 zero = Vector3.zero;
-		zero.y = playerObj.transform.eulerAngles.y;
-		UnityEngine.Object.Instantiate(original, position, Quaternion.Euler(zero));
+		UnityEngine.Object effect = Resources.Load("Effect/flatusEffect");
+		Vector3 angles = Vector3.zero;
+		angles.y = playerObj.transform.eulerAngles.y;
+		UnityEngine.Object.Instantiate(effect, position, Quaternion.Euler(angles));
 	}
 
 	/// <summary>
@@ -588,11 +583,11 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 		if (state == animation_state.animation_state_happy)
 		{
 			currentIndex++;
-			skinndedMeshRenderer.material = faces[currentIndex / 10 % faces.Count];
+			skinnedMeshRenderer.material = faces[currentIndex / 10 % faces.Count];
 		}
 		else
 		{
-			skinndedMeshRenderer.material = faces[0];
+			skinnedMeshRenderer.material = faces[0];
 		}
 	}
 
@@ -606,8 +601,8 @@ public partial class PressKeyToPlayAnim : MonoBehaviour
 			return;
 		}
 		Transform partCollider = GameObject.Find("Player(Clone)/" + part.ToString().Replace("BodyParts_", "") + "Collider").transform;
-		UnityEngine.Object original = Resources.Load("Prefabs/" + type.ToString().Replace("ArticleType_", "") + "OnGround");
-		GameObject splat = (GameObject)UnityEngine.Object.Instantiate(original, partCollider.position, Quaternion.identity);
+		UnityEngine.Object prefab = Resources.Load("Prefabs/" + type.ToString().Replace("ArticleType_", "") + "OnGround");
+		GameObject splat = (GameObject)UnityEngine.Object.Instantiate(prefab, partCollider.position, Quaternion.identity);
 		splat.transform.parent = partCollider;
 		UnityEngine.Object.Destroy(splat, 3f);
 	}
