@@ -5,7 +5,7 @@ public class AimingDevice : MonoBehaviour
     /// <summary>
     /// 主摄像机的位置
     /// </summary>
-    private Transform obj;
+    private Transform mainCamera;
 
     /// <summary>
     /// 玩家位置
@@ -16,7 +16,7 @@ public class AimingDevice : MonoBehaviour
 	void Start ()
 	{
 	    player = GameObject.FindWithTag("Player").transform;
-        obj = GameObject.FindWithTag("MainCamera").transform;
+        mainCamera = GameObject.FindWithTag("MainCamera").transform;
     }
 	
 	// Update is called once per frame
@@ -24,6 +24,6 @@ public class AimingDevice : MonoBehaviour
 	{
         //准心一直对着玩家的头部
 	    transform.position = player.position;
-	    transform.LookAt(obj);
+	    transform.LookAt(mainCamera);
 	}
 }

@@ -5,9 +5,9 @@ public class ArticalTouchGround : MonoBehaviour
     /// <summary>
     /// 水果或者泥巴碰到墙壁时的效果
     /// </summary>
-    private GameObject particle1;
+    private GameObject blobExplosion;
 
-    private GameObject particle2;
+    private GameObject largeSplatOnGround;
     public bool flag;
 
     /// <summary>
@@ -26,8 +26,8 @@ public class ArticalTouchGround : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-	    particle1 = GameObject.Find("fanqieEffect/AcidBlobExplosion");
-        particle2 = GameObject.Find("fanqieEffect/AcidLargeSplatOnGround");
+	    blobExplosion = GameObject.Find("fanqieEffect/AcidBlobExplosion");
+        largeSplatOnGround = GameObject.Find("fanqieEffect/AcidLargeSplatOnGround");
     }
 	
 	// Update is called once per frame

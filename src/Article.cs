@@ -189,7 +189,7 @@ public class Article : MonoBehaviour
     /// <summary>
     /// 刚被扔出去的道具的类型
     /// </summary>
-    Article.ArticleType lastThrowedArticle;
+    ArticleType lastThrowedArticle;
 
     /// <summary>
     /// 道具是否反弹回去
@@ -443,8 +443,7 @@ public class Article : MonoBehaviour
 
         startPos = GameObject.Find("MainCamera/Line").transform.position;
 
-        Ray ray = new Ray();
-        ray = Camera.main.ScreenPointToRay(touchPos);
+        Ray ray = Camera.main.ScreenPointToRay(touchPos);
         RaycastHit hitInfo;
         // If the ray hits nothing, endPos stays Vector3.zero and the throw heads toward the world
         // origin.
@@ -473,8 +472,7 @@ public class Article : MonoBehaviour
         // Only the XZ plane sets the heading; after Normalize, the horizontal speed is z whatever
         // the distance. If start and end share X and Z, the vector is zero and the item flies
         // straight up.
-        Vector2 boltDirc = new Vector2(endPos.x, endPos.z) - new Vector2(startPos.x, startPos.z);
-        Vector2 boltDir = boltDirc;
+        Vector2 boltDir = new Vector2(endPos.x, endPos.z) - new Vector2(startPos.x, startPos.z);
         boltDir.Normalize();
         
         //设置道具飞行速度
